@@ -85,7 +85,7 @@ public class NetworkLayer : MonoBehaviour
 
         // Each call overwrites the stored date, so the header and the signature always come from
         // the same call.
-        this.date_value = theDate.ToString(dateFormat) + " GMT" + string.Format("{0:zzz}",theDate);
+        this.date_value = theDate.ToString(dateFormat, System.Globalization.CultureInfo.InvariantCulture) + " GMT" + string.Format("{0:zzz}",theDate);
 
         // our message which we will be signing, combining the request target, the message and the date
         string message_request = String.Format ("{0}{1}\ndate: {2}", message_constant, message, this.date_value);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Security.Cryptography;
 using System.Text;
 using UnityEngine;
@@ -25,6 +26,23 @@ public class NetworkLayerTests
 		Assert.Equal("application/gzip", www.headers["Accept-Encoding"]);
 		Assert.Equal("application/gzip", www.headers["Content-Encoding"]);
 		AssertSigned(www, "syncApp");
+	}
+
+	[Fact]
+	public void DateHeaderIsEnglishAndGregorianInAnyCulture()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+		try
+		{
+			string date = new NetworkLayer().syncWithServer(0, "{}").headers["DATE"];
+			DateTime sent = DateTime.ParseExact(date.Substring(0, date.IndexOf(" GMT", StringComparison.Ordinal)), "ddd, d MMM yyyy HH:mm:ss", CultureInfo.InvariantCulture);
+			Assert.True(Math.Abs((DateTime.Now - sent).TotalMinutes) < 1);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Theory]
