@@ -56,12 +56,10 @@ public class NetworkLayer : MonoBehaviour
 		headers.Add(KEY_SECURE_KEY, signature_value);
 		headers.Add("Accept-Encoding", "application/gzip");
 		headers.Add("Content-Encoding", "application/gzip");
-		byte[] bArr = form.data;
 
 		// Passing a body makes WWW send a POST, which matches the "post" request target in the
 		// signed text.
-		WWW www = new WWW(plugin_url, bArr, headers);
-		return www;
+		return new WWW(plugin_url, form.data, headers);
 	}
 	/// <summary>
 	/// Signs "(request-target): post /" plus the endpoint name, a newline, then "date: " and the
