@@ -92,10 +92,8 @@ public class NetworkLayer : MonoBehaviour
         byte[] messageBytes = System.Text.UTF8Encoding.UTF8.GetBytes (message_request);
 
         using (var hmacsha256 = new System.Security.Cryptography.HMACSHA256 ()) {
-			// encode the secret key before signing and get its key
-			var key =  Convert.ToBase64String(System.Text.UTF8Encoding.UTF8.GetBytes (PLUGIN_ACCESS_TOKEN));
-			// The Base64 round trip gives back the UTF-8 bytes of the token unchanged.
-			hmacsha256.Key = Convert.FromBase64String(key);
+			// the secret key is the UTF-8 bytes of the token
+			hmacsha256.Key = System.Text.UTF8Encoding.UTF8.GetBytes (PLUGIN_ACCESS_TOKEN);
 			// get the hash using the message bytes and secrete salt
             byte[] signatureBytes = hmacsha256.ComputeHash ( messageBytes);
 
